@@ -1,0 +1,13 @@
+namespace SellSystem.DataAccess
+{
+    public class DataFactory
+    {
+        public static DataProvider GetFactory
+        {
+            get
+            {
+                return new OLEDBDataP();
+            }
+        }
+    }
+}
