@@ -47,6 +47,7 @@ namespace SellSystem
 		/// </summary>
 		private void InitializeComponent()
 		{    
+			this.DataGrid1.PageIndexChanged += new System.Web.UI.WebControls.DataGridPageChangedEventHandler(this.DataGrid1_PageIndexChanged);
 			this.Button1.Click += new System.EventHandler(this.Button1_Click);
 			this.Button2.Click += new System.EventHandler(this.Button2_Click);
 			this.Load += new System.EventHandler(this.Page_Load);

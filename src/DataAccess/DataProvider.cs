@@ -65,7 +65,7 @@ namespace SellSystem.DataAccess
                 foreach (DataRow myRow in objDataTableSchema.Rows)
                 {
                     DataColumn objDataColumn = new DataColumn();
-                    objDataColumn.DataType = myRow.GetType();
+                    objDataColumn.DataType = typeof(string);
                     objDataColumn.ColumnName = myRow[0].ToString();
                     objDataTable.Columns.Add(objDataColumn);
                 }

@@ -1,0 +1,10 @@
+create table Users (id integer primary key autoincrement, UserName text, UserPsw text);
+insert into Users (UserName, UserPsw) values ('admin', 'admin');
+create table MagazineTemp (id integer primary key autoincrement, TempName text, TempContet text);
+create table magazineType (id integer primary key autoincrement, TypeName text, TypeReplaceStr text, TypeTempID integer);
+create table MagazineList (id integer primary key autoincrement, mark integer, Mname text, TempID integer, ReadPath text, addTime datetime default (datetime('now', 'localtime')));
+create table MagazineContent (id integer primary key autoincrement, Title text, Content text, MagazineID integer, MagazineTypeID integer, RunPath text);
+create table SysConfig (id integer primary key autoincrement, EmailContent text, EmailAddress text, SmtpAddress text, IsValid integer, SmtpName text, SmtpPwd text);
+insert into SysConfig (EmailContent, EmailAddress, SmtpAddress, IsValid, SmtpName, SmtpPwd) values ('<p>第<!--Dream.NO-->期 <!--Dream.Name--> 已经发布 (<!--Dream.AddDate-->)</p>', 'magazine@localhost', 'localhost', 0, '', '');
+create table EmailList (id integer primary key autoincrement, EmailAddress text, IP text, addTime datetime default (datetime('now', 'localtime')));
+create table Contribute (id integer primary key autoincrement, title text, author text, content text, ip text);

@@ -1,0 +1,1 @@
+<%@ Application Inherits="SellSystem.Global" Language="C#" %>
