@@ -96,7 +96,8 @@ namespace SellSystem
 		private void DeleteHtml(IDataReader dr)
 		{
 			while(dr.Read())
-				System.IO.File.Delete(Server.MapPath(dr["RunPath"].ToString()));
+				if(dr["RunPath"].ToString()!="")
+					System.IO.File.Delete(Server.MapPath(dr["RunPath"].ToString()));
 		}
 
 		#endregion
