@@ -15,12 +15,18 @@ namespace SellSystem
 		protected System.Web.UI.WebControls.Button Button1;
 		protected System.Web.UI.HtmlControls.HtmlGenericControl maintable;
 
+		//列表的数据与删除,栏目列表(TypeMagnize)重写这几个成员
+		protected virtual DataTable GetList(DataProvider dp) { return dp.GetTempListTable(); }
+		protected virtual void Delete(DataProvider dp,string ids) { dp.DeleteTemp(ids); }
+		protected virtual string ItemName { get { return "模板"; } }
+		protected virtual string ListUrl { get { return "TempMagnize.aspx"; } }
+
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			if(!IsPostBack)
 			{
 				DataProvider dp = DataFactory.GetFactory;
-				DataTable dt = dp.GetTempListTable();
+				DataTable dt = GetList(dp);
 				ViewState["DataList"] = dt;
 				DataGrid1.DataSource = dt.DefaultView;
 				DataGrid1.DataBind();
@@ -58,13 +64,13 @@ namespace SellSystem
 			try
 			{
 				DataProvider dp=DataFactory.GetFactory;
-				dp.DeleteTemp(DelID);
+				Delete(dp,DelID);
 				maintable.Visible=false;
-				msg.Text=Globals.ShowSuccess("删除模板成功","模板列表","TempMagnize.aspx","");
+				msg.Text=Globals.ShowSuccess("删除"+ItemName+"成功",ItemName+"列表",ListUrl,"");
 			}
 			catch(Exception ex)
 			{
-				msg.Text=Globals.ShowError("错误信息如下:"+ex.Message,"删除模板错误!");
+				msg.Text=Globals.ShowError("错误信息如下:"+ex.Message,"删除"+ItemName+"错误!");
 				maintable.Visible=false;
 			}
 		}
