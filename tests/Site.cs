@@ -44,22 +44,17 @@ public class Site : IDisposable
 		int port = ((IPEndPoint)free.LocalEndpoint).Port;
 		free.Stop();
 		Url = "http://127.0.0.1:" + port + "/";
-		server = Start("bash", Path.Combine(repo, "start.sh"), null);
+		server = new Process { StartInfo = new ProcessStartInfo("bash", Path.Combine(repo, "start.sh")) { UseShellExecute = false } };
 		server.StartInfo.EnvironmentVariables["ROOT"] = Root;
 		server.StartInfo.EnvironmentVariables["PORT"] = port.ToString();
 		server.Start();
-		smtp = Start("/usr/bin/python3", "-u -m smtpd -n -c DebuggingServer localhost:25", mails);
+		smtp = new Process { StartInfo = new ProcessStartInfo("/usr/bin/python3", "-u -m smtpd -n -c DebuggingServer localhost:25") { UseShellExecute = false, RedirectStandardOutput = true } };
+		smtp.OutputDataReceived += (s, e) => { lock (mails) mails.AppendLine(e.Data); };
+		smtp.Start();
+		smtp.BeginOutputReadLine();
 		for (int i = 0; i < 120 && new Browser(this).Get("Admin_Login.aspx").Status != 200; i++)
 			Thread.Sleep(1000);
 		Globals.DataBase = "Provider = Microsoft.Jet.OLEDB.4.0;Data Source =" + Path.Combine(Root, "App_Data/Magazine.db");
-	}
-
-	static Process Start(string file, string args, StringBuilder output)
-	{
-		Process p = new Process { StartInfo = new ProcessStartInfo(file, args) { UseShellExecute = false, RedirectStandardOutput = output != null } };
-		p.OutputDataReceived += (s, e) => { if (output != null) lock (output) output.AppendLine(e.Data); };
-		if (output != null) { p.Start(); p.BeginOutputReadLine(); }
-		return p;
 	}
 
 	public DataProvider Data { get { return DataFactory.GetFactory; } }
