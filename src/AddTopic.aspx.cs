@@ -56,6 +56,7 @@ namespace SellSystem
 			{try{
 				Title.Text=dr["Title"].ToString();
 				Editor1.Text=dr["content"].ToString();
+				ViewState["TypeID"]=dr["MagazineTypeID"].ToString();
 				typelist1.Items.FindByValue(dr["MagazineTypeID"].ToString()).Selected=true;}catch{}
 			}
 		}
@@ -81,7 +82,7 @@ namespace SellSystem
 		{
 			SellSystem.DataAccess.DataProvider dp=SellSystem.DataAccess.DataFactory.GetFactory;
 			int editCheck=0;
-			if(editID!=0)
+			if(editID!=0&&args.Value==(string)ViewState["TypeID"])
 				editCheck=1;
 			if(dp.GetSameTypeTopic(Mid,int.Parse(args.Value))!=editCheck)
 				args.IsValid=false;

@@ -94,7 +94,7 @@ namespace SellSystem
 				CheckBox Checkbox=(System.Web.UI.WebControls.CheckBox)di.Cells[0].Controls[1];
 				if(Checkbox.Checked)
 				{
-					if(di.Cells[4].Text!="还没有生成")
+					if(di.Cells[4].Text!="还没有生成!")
 					{
 						try
 						{
@@ -135,7 +135,12 @@ namespace SellSystem
 					{
 					Globals.RunHtml(int.Parse(DataGrid1.DataKeys[di.ItemIndex].ToString()),int.Parse(di.Cells[7].Text));
 					}
-					catch{}
+					catch(Exception ex)
+					{
+						msg.Text=Globals.ShowError("错误信息如下:"+ex.Message,"生成文章出错!");
+						maintable.Visible=false;
+						return;
+					}
 				}
 			}
 			msg.Text=Globals.ShowSuccess("生成成功!","文章列表","EditMaganize.aspx?id="+Mid,"");

@@ -18,7 +18,7 @@ namespace SellSystem
 		{
 			
 			FormsAuthentication.SignOut();
-			Request.Cookies.Clear();
+			Response.Cookies["Dream"].Expires=DateTime.Now.AddDays(-1);
 			this.Session.Clear();
 			this.Response.Redirect("Admin_Login.aspx");
 		}

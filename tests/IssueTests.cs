@@ -24,7 +24,7 @@ public class IssueTests
 	[Fact]
 	public void ArticlesTakeOneEachColumnAndCanBeEdited()
 	{
-		int temp = site.Template("x"), c1 = site.Column("<!--A1-->", temp), c2 = site.Column("<!--A2-->", temp), mid = site.Issue(102, temp);
+		int temp = site.Template("x"), c1 = site.Column("<!--A1-->", temp), c2 = site.Column("<!--A2-->", temp), c3 = site.Column("<!--A3-->", temp), mid = site.Issue(102, temp);
 		string add = "addTopic.aspx?mid=" + mid;
 		Assert.Contains("添加文章成功", admin.Submit(add, "Title", "甲", "typelist1", c1 + "", "Editor1", "<b>一</b>", "button1", "x").Body);
 		Assert.Contains("添加文章成功", admin.Submit(add, "Title", "乙", "typelist1", c2 + "", "Editor1", "二", "button1", "x").Body);
@@ -38,6 +38,9 @@ public class IssueTests
 		Assert.Contains("selected=\"selected\" value=\"" + c1 + "\"", p.Body);
 		Assert.Contains("修改文章成功", admin.Post(edit, p, "Title", "甲改", "typelist1", c1 + "", "Editor1", "新", "Button2", "x").Body);
 		Assert.Equal("新", site.Data.GetMagTopicList(mid).Select("Title='甲改'")[0]["Content"]);
+		Assert.Contains("只能有一篇文章", admin.Post(edit, admin.Get(edit), "Title", "甲改", "typelist1", c2 + "", "Editor1", "新", "Button2", "x").Body);
+		Assert.Contains("修改文章成功", admin.Post(edit, admin.Get(edit), "Title", "甲改", "typelist1", c3 + "", "Editor1", "新", "Button2", "x").Body);
+		Assert.Equal(c3 + "", site.Data.GetMagTopicList(mid).Select("Title='甲改'")[0]["MagazineTypeID"]);
 	}
 
 	[Fact]
@@ -68,6 +71,10 @@ public class IssueTests
 		string path = "EditMaganize.aspx?id=" + mid;
 		Page p = admin.Get(path);
 		Assert.Contains("还没有生成!", p.Body);
+		string blocked = System.IO.Path.Combine(site.Root, aid + ".html");
+		System.IO.Directory.CreateDirectory(blocked);
+		Assert.Contains("生成文章出错", admin.Post(path, p, p.Row("单篇"), "on", "Button2", "x").Body);
+		System.IO.Directory.Delete(blocked);
 		Assert.Contains("生成成功", admin.Post(path, p, p.Row("单篇"), "on", "Button2", "x").Body);
 		Assert.Contains("[单篇]", anonymous.Get(aid + ".html").Body);
 
