@@ -13,8 +13,7 @@ namespace SellSystem.DataAccess
         {
             try
             {
-                OleDbConnection conn = new OleDbConnection(ConnectionString);
-                return conn;
+                return new OleDbConnection(ConnectionString);
             }
             catch
             {
